@@ -1,0 +1,8 @@
+namespace Store
+{
+    public interface IAppConfigService
+    {
+
+        AppConfig GetAppConfig();
+    }
+}

@@ -1,0 +1,180 @@
+using System;
+using UnityEngine;
+
+namespace Store
+{
+    public class StoreService : IStoreService
+    {
+        private RuntimePlatform GetCurrentPlatform()
+        {
+            return Application.platform;
+        }
+
+        public bool IsOnStore(IApp _App)
+        {
+            return GetCurrentPlatform() == RuntimePlatform.OSXEditor ||
+                   GetCurrentPlatform() == RuntimePlatform.WindowsEditor ||
+                   (GetCurrentPlatform() == RuntimePlatform.IPhonePlayer && !String.IsNullOrEmpty(_App.GetAppIdIOS())) ||
+                   (GetCurrentPlatform() == RuntimePlatform.Android && !String.IsNullOrEmpty(_App.GetAppIdAndroid())) ||
+                   (GetCurrentPlatform() == RuntimePlatform.OSXPlayer && !String.IsNullOrEmpty(_App.GetAppIdOSX()));
+        }
+
+        public void OpenRateDialog(IApp _App)
+        {
+            if (GetCurrentPlatform() == RuntimePlatform.IPhonePlayer)
+            {
+                OpenRateDialogIOS(_App.GetAppIdIOS());
+            }
+            if (GetCurrentPlatform() == RuntimePlatform.Android)
+            {
+                OpenRateDialogAndroid(_App.GetAppIdAndroid());
+            }
+            if (GetCurrentPlatform() == RuntimePlatform.OSXPlayer)
+            {
+                OpenRateDialogOSX(_App.GetAppIdOSX());
+            }
+        }
+
+        public void OpenBuyAppDialog(IApp _App)
+        {
+            if (GetCurrentPlatform() == RuntimePlatform.IPhonePlayer)
+            {
+                OpenAppStoreDialogIOS(_App.GetAppIdIOS());
+            }
+            if (GetCurrentPlatform() == RuntimePlatform.Android)
+            {
+                OpenRateDialogAndroid(_App.GetAppIdAndroid());
+            }
+            if (GetCurrentPlatform() == RuntimePlatform.OSXPlayer)
+            {
+                OpenRateDialogOSX(_App.GetAppIdOSX());
+            }
+        }
+
+        private static void OpenAppStoreDialogIOS(string appID)
+        {
+            if (IsIOS6OrNewer())
+            {
+                OpenAppStoreDialogPopupIOS(appID);
+            }
+            else
+            {
+                OpenAppstoreSiteIOS(appID);
+            }
+        }
+
+        private static void OpenAppStoreDialogPopupIOS(string appID)
+        {
+        }
+
+        private static bool IsIOS6OrNewer()
+        {
+            bool IsIOS6OrNewer = OSes.CompareIOSVersionTo("6.0") >= 0;
+            UnityEngine.Debug.Log("IsIOS6OrNewer: " + IsIOS6OrNewer);
+            return IsIOS6OrNewer;
+        }
+
+        private static bool IsIOS7OrNewer()
+        {
+            bool IsIOS7OrNewer = OSes.CompareIOSVersionTo("7.0") >= 0;
+            UnityEngine.Debug.Log("IsIOS7OrNewer: " + IsIOS7OrNewer);
+            return IsIOS7OrNewer;
+        }
+
+        private static void OpenAppstoreSiteIOS(string appId)
+        {
+            Debug.LogWarning("SystemInfo.operatingSystem = " + SystemInfo.operatingSystem);
+            String url = "itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=" + appId;
+            if (IsIOS7OrNewer())
+            {
+                url = "itms-apps://itunes.apple.com/app/id" + appId + "?at=AFFILIATE_TOKEN";
+            }
+            OpenURL(url);
+        }
+
+        private static void OpenRateDialogOSX(string appId)
+        {
+            String url = "macappstore://itunes.apple.com/app/id" + appId;
+            OpenURL(url);
+        }
+
+        private static void OpenRateDialogIOS(string appId)
+        {
+            String url = "itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=" + appId;
+            if (IsIOS7OrNewer())
+            {
+                url = "itms-apps://itunes.apple.com/app/id" + appId + "?at=AFFILIATE_TOKEN";
+            }
+            OpenURL(url);
+        }
+
+        private static void OpenRateDialogMetro(string PackageFamilyName)
+        {
+            String url = "ms-windows-store:REVIEW?PFN=" + PackageFamilyName;
+            OpenURL(url);
+        }
+
+        private static void OpenURL(string url)
+        {
+            UnityEngine.Debug.Log("opening " + url);
+            Application.OpenURL(url);
+        }
+
+        private void OpenRateDialogAndroid(string appName)
+        {
+            if (GetCurrentPlatform() != RuntimePlatform.Android)
+            {
+                return;
+            }
+
+            switch (ResourceBasedAndroidStoreService.GetAndroidStore())
+            {
+                case AndroidStore.GooglePlay:
+                    OpenRateDialogAndroidGooglePlay(appName);
+                    break;
+                case AndroidStore.Amazon:
+                    OpenRateDialogAndroidAmazon(appName);
+                    break;
+                case AndroidStore.AndroidPit:
+                    OpenRateDialogAndroidAndroidPit(appName);
+                    break;
+            }
+        }
+
+        private void OpenRateDialogAndroidGooglePlay(string appName)
+        {
+            AndroidStartActionViewActivity(String.Concat("market://details?id=", appName));
+        }
+
+
+        private void OpenRateDialogAndroidAmazon(string appName)
+        {
+            AndroidStartActionViewActivity(String.Concat("http://www.amazon.com/gp/mas/dl/android?p=", appName));
+        }
+
+        private void OpenRateDialogAndroidAndroidPit(string appName)
+        {
+            AndroidStartActionViewActivity(String.Concat("appcenter://package/", appName));
+        }
+
+        private void AndroidStartActionViewActivity(string uri)
+        {
+            using (var androidClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var intentClass = new AndroidJavaClass("android.content.Intent"))
+            using (var uriClass = new AndroidJavaClass("android.net.Uri"))
+            using (var androidClassInstance = androidClass.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var uriClassInstance = uriClass.CallStatic<AndroidJavaObject>("parse", uri))
+            using (var intentClassInstance = new AndroidJavaObject("android.content.Intent", new object[] { "android.intent.action.VIEW", uriClassInstance }))
+            {
+                androidClassInstance.Call("startActivity", intentClassInstance);
+
+                if (AndroidJNI.ExceptionOccurred() != IntPtr.Zero)
+                {
+                    Debug.LogError("Exception occurred while attempting to start the activity");
+                    AndroidJNI.ExceptionDescribe();
+                    AndroidJNI.ExceptionClear();
+                }
+            }
+        }
+    }
+}
