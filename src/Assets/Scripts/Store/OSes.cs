@@ -18,6 +18,10 @@ namespace Store
         public static string GetIOSVersionAsString()
         {
             string os = GetOperatingSystemVersion();
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                return os.Substring(os.LastIndexOf(' ') + 1);
+            }
             throw new System.InvalidOperationException("Operation not meaningful on " + os);
         }
 

@@ -65,6 +65,7 @@ namespace Store
 
         private static void OpenAppStoreDialogPopupIOS(string appID)
         {
+            OpenAppstoreSiteIOS(appID);
         }
 
         private static bool IsIOS6OrNewer()
