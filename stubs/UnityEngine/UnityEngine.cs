@@ -13,7 +13,10 @@ namespace UnityEngine
         OSXPlayer,
         WindowsEditor,
         IPhonePlayer,
-        Android
+        Android,
+        WSAPlayerX86,
+        WSAPlayerX64,
+        WSAPlayerARM
     }
 
     public class Object

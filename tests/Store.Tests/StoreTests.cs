@@ -91,6 +91,7 @@ namespace Store.Tests
         [Theory]
         [InlineData(RuntimePlatform.OSXPlayer, "", true, "macappstore://itunes.apple.com/app/id987654321")]
         [InlineData(RuntimePlatform.OSXPlayer, "", false, "macappstore://itunes.apple.com/app/id987654321")]
+        [InlineData(RuntimePlatform.WSAPlayerX64, "", true, "ms-windows-store:REVIEW?PFN=Example.StoreExample_abc123")]
         [InlineData(RuntimePlatform.IPhonePlayer, "iPhone OS 6.1", true, "itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=123456789")]
         [InlineData(RuntimePlatform.IPhonePlayer, "iOS 12.1", true, "itms-apps://itunes.apple.com/app/id123456789?at=AFFILIATE_TOKEN")]
         [InlineData(RuntimePlatform.IPhonePlayer, "iPhone OS 5.1", false, "itms-apps://ax.itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=123456789")]

@@ -33,6 +33,12 @@ namespace Store
             {
                 OpenRateDialogOSX(_App.GetAppIdOSX());
             }
+            if (GetCurrentPlatform() == RuntimePlatform.WSAPlayerX86 ||
+                GetCurrentPlatform() == RuntimePlatform.WSAPlayerX64 ||
+                GetCurrentPlatform() == RuntimePlatform.WSAPlayerARM)
+            {
+                OpenRateDialogMetro(_App.GetAppIdWinRT());
+            }
         }
 
         public void OpenBuyAppDialog(IApp _App)
