@@ -132,21 +132,18 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        private string m_ClassName;
-
         public AndroidJavaClass(string _ClassName) : base(_ClassName)
         {
-            m_ClassName = _ClassName;
         }
 
         public T GetStatic<T>(string _FieldName)
         {
-            return (T)(object)new AndroidJavaObject(m_ClassName + "." + _FieldName);
+            return (T)(object)new AndroidJavaObject(this + "." + _FieldName);
         }
 
         public T CallStatic<T>(string _MethodName, params object[] _Args)
         {
-            return (T)(object)new AndroidJavaObject(m_ClassName + "." + _MethodName, _Args);
+            return (T)(object)new AndroidJavaObject(this + "." + _MethodName, _Args);
         }
     }
 
