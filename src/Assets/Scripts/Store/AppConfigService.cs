@@ -14,8 +14,7 @@ namespace Store
             m_AppConfig = Resources.Load<AppConfig>(RESOURCE_PATH);
             if (m_AppConfig == null)
             {
-                string message = "Resources/" + RESOURCE_PATH + ".asset missing";
-                throw new Exception(message);
+                throw new Exception("Resources/" + RESOURCE_PATH + ".asset missing");
             }
         }
 

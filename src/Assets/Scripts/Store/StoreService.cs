@@ -101,8 +101,7 @@ namespace Store
 
         private static void OpenRateDialogOSX(string appId)
         {
-            String url = "macappstore://itunes.apple.com/app/id" + appId;
-            OpenURL(url);
+            OpenURL("macappstore://itunes.apple.com/app/id" + appId);
         }
 
         private static void OpenRateDialogIOS(string appId)
@@ -115,10 +114,9 @@ namespace Store
             OpenURL(url);
         }
 
-        private static void OpenRateDialogMetro(string PackageFamilyName)
+        private static void OpenRateDialogMetro(string packageFamilyName)
         {
-            String url = "ms-windows-store:REVIEW?PFN=" + PackageFamilyName;
-            OpenURL(url);
+            OpenURL("ms-windows-store:REVIEW?PFN=" + packageFamilyName);
         }
 
         private static void OpenURL(string url)
