@@ -125,7 +125,7 @@ namespace Store
             Application.OpenURL(url);
         }
 
-        private void OpenRateDialogAndroid(string appName)
+        private void OpenRateDialogAndroid(string appId)
         {
             if (GetCurrentPlatform() != RuntimePlatform.Android)
             {
@@ -135,31 +135,31 @@ namespace Store
             switch (ResourceBasedAndroidStoreService.GetAndroidStore())
             {
                 case AndroidStore.GooglePlay:
-                    OpenRateDialogAndroidGooglePlay(appName);
+                    OpenRateDialogAndroidGooglePlay(appId);
                     break;
                 case AndroidStore.Amazon:
-                    OpenRateDialogAndroidAmazon(appName);
+                    OpenRateDialogAndroidAmazon(appId);
                     break;
                 case AndroidStore.AndroidPit:
-                    OpenRateDialogAndroidAndroidPit(appName);
+                    OpenRateDialogAndroidAndroidPit(appId);
                     break;
             }
         }
 
-        private void OpenRateDialogAndroidGooglePlay(string appName)
+        private void OpenRateDialogAndroidGooglePlay(string appId)
         {
-            AndroidStartActionViewActivity(String.Concat("market://details?id=", appName));
+            AndroidStartActionViewActivity(String.Concat("market://details?id=", appId));
         }
 
 
-        private void OpenRateDialogAndroidAmazon(string appName)
+        private void OpenRateDialogAndroidAmazon(string appId)
         {
-            AndroidStartActionViewActivity(String.Concat("http://www.amazon.com/gp/mas/dl/android?p=", appName));
+            AndroidStartActionViewActivity(String.Concat("http://www.amazon.com/gp/mas/dl/android?p=", appId));
         }
 
-        private void OpenRateDialogAndroidAndroidPit(string appName)
+        private void OpenRateDialogAndroidAndroidPit(string appId)
         {
-            AndroidStartActionViewActivity(String.Concat("appcenter://package/", appName));
+            AndroidStartActionViewActivity(String.Concat("appcenter://package/", appId));
         }
 
         private void AndroidStartActionViewActivity(string uri)
