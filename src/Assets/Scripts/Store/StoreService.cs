@@ -164,14 +164,14 @@ namespace Store
 
         private void AndroidStartActionViewActivity(string uri)
         {
-            using (var androidClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (var intentClass = new AndroidJavaClass("android.content.Intent"))
             using (var uriClass = new AndroidJavaClass("android.net.Uri"))
-            using (var androidClassInstance = androidClass.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
             using (var uriClassInstance = uriClass.CallStatic<AndroidJavaObject>("parse", uri))
             using (var intentClassInstance = new AndroidJavaObject("android.content.Intent", new object[] { "android.intent.action.VIEW", uriClassInstance }))
             {
-                androidClassInstance.Call("startActivity", intentClassInstance);
+                currentActivity.Call("startActivity", intentClassInstance);
 
                 if (AndroidJNI.ExceptionOccurred() != IntPtr.Zero)
                 {
