@@ -77,14 +77,14 @@ namespace Store
         private static bool IsIOS6OrNewer()
         {
             bool IsIOS6OrNewer = OSes.CompareIOSVersionTo("6.0") >= 0;
-            UnityEngine.Debug.Log("IsIOS6OrNewer: " + IsIOS6OrNewer);
+            Debug.Log("IsIOS6OrNewer: " + IsIOS6OrNewer);
             return IsIOS6OrNewer;
         }
 
         private static bool IsIOS7OrNewer()
         {
             bool IsIOS7OrNewer = OSes.CompareIOSVersionTo("7.0") >= 0;
-            UnityEngine.Debug.Log("IsIOS7OrNewer: " + IsIOS7OrNewer);
+            Debug.Log("IsIOS7OrNewer: " + IsIOS7OrNewer);
             return IsIOS7OrNewer;
         }
 
@@ -121,7 +121,7 @@ namespace Store
 
         private static void OpenURL(string url)
         {
-            UnityEngine.Debug.Log("opening " + url);
+            Debug.Log("opening " + url);
             Application.OpenURL(url);
         }
 
