@@ -30,18 +30,18 @@ namespace Store
 
         private static AndroidStore IdentifyAndroidStore()
         {
-            AndroidStore IdentifiedAndroidStore = AndroidStore.GooglePlay;
+            AndroidStore identifiedAndroidStore = AndroidStore.GooglePlay;
             string androidStorePrefs = String.Empty;
             try
             {
                 androidStorePrefs = ReadAndroidStorePrefs();
-                IdentifiedAndroidStore = ToAndroidStore(androidStorePrefs);
+                identifiedAndroidStore = ToAndroidStore(androidStorePrefs);
             }
             catch (Exception oops)
             {
                 Debug.LogError("Couldn't read or convert storepref '" + androidStorePrefs + "' to AndroidStore enum: " + oops);
             }
-            return IdentifiedAndroidStore;
+            return identifiedAndroidStore;
         }
 
         public static void OverrideAndroidStore(string _StorePref)

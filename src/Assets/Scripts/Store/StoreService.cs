@@ -76,16 +76,16 @@ namespace Store
 
         private static bool IsIOS6OrNewer()
         {
-            bool IsIOS6OrNewer = OSes.CompareIOSVersionTo("6.0") >= 0;
-            Debug.Log("IsIOS6OrNewer: " + IsIOS6OrNewer);
-            return IsIOS6OrNewer;
+            bool isIOS6OrNewer = OSes.CompareIOSVersionTo("6.0") >= 0;
+            Debug.Log("IsIOS6OrNewer: " + isIOS6OrNewer);
+            return isIOS6OrNewer;
         }
 
         private static bool IsIOS7OrNewer()
         {
-            bool IsIOS7OrNewer = OSes.CompareIOSVersionTo("7.0") >= 0;
-            Debug.Log("IsIOS7OrNewer: " + IsIOS7OrNewer);
-            return IsIOS7OrNewer;
+            bool isIOS7OrNewer = OSes.CompareIOSVersionTo("7.0") >= 0;
+            Debug.Log("IsIOS7OrNewer: " + isIOS7OrNewer);
+            return isIOS7OrNewer;
         }
 
         private static void OpenAppstoreSiteIOS(string appId)
