@@ -165,7 +165,6 @@ namespace Store
         private void AndroidStartActionViewActivity(string uri)
         {
             using (var unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-            using (var intentClass = new AndroidJavaClass("android.content.Intent"))
             using (var uriClass = new AndroidJavaClass("android.net.Uri"))
             using (var currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
             using (var uriClassInstance = uriClass.CallStatic<AndroidJavaObject>("parse", uri))
